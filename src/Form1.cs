@@ -240,7 +240,7 @@ namespace tague
             
             // A missing config.ini is treated as first start. That path creates the database, and
             // Form2/Form3 write the settings.
-            if (File.Exists("DATA\\config.ini"))
+            if (File.Exists("DATA/config.ini"))
             {
                 //設定ファイルの読み込み
                 loadConfig();
@@ -405,7 +405,7 @@ namespace tague
         /// </summary>
         private void loadTagData()
         {
-            if (!File.Exists("DATA\\tags.txt")) return;
+            if (!File.Exists("DATA/tags.txt")) return;
             // テキストファイルから１行ずつ読み込む
             tag = new List<string>();
             var sr = new System.IO.StreamReader("DATA\\tags.txt", System.Text.Encoding.GetEncoding(65001));
