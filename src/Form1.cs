@@ -1643,9 +1643,9 @@ namespace tague
             string sql = "";
             if (tags == "")
             {
-                // A new row never gets empty tags, so untagged searches can find it by the
-                // placeholder.
-                if (tagData == "") tagData = "＜未登録＞";
+                // A new row never gets empty tags: it gets the comma-ended placeholder that the
+                // untagged searches look for.
+                if (tagData == "") tagData = "＜未登録＞,";
                 sql = "insert into pics (filePath,pictureName,artist,tags,otherData) values (@filePath,@pictureName,@artist,@tags,@otherData)";
 
             }
@@ -1746,8 +1746,8 @@ namespace tague
                     dataCount++;
                 }
             }
-            // When the last tag is removed, the placeholder is stored without the trailing comma.
-            if (tagData == "") tagData = "＜未登録＞";
+            // When the last tag is removed, the comma-ended placeholder takes its place.
+            if (tagData == "") tagData = "＜未登録＞,";
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SQLite;
@@ -27,13 +28,28 @@ namespace tague.Tests {
         public string Pics;
         readonly Queue<Tuple<string, Action<Form>>> dialogs = new Queue<Tuple<string, Action<Form>>>();
 
+        /// <summary>
+        /// All tests share one UI thread: Mono's WindowsFormsSynchronizationContext posts to a
+        /// control of the first thread that made one.
+        /// </summary>
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static App() {
+            var thread = new Thread(() => {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action action in work.GetConsumingEnumerable()) action();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
         public static void Run(Action<App> body) {
             ExceptionDispatchInfo error = null;
-            var thread = new Thread(() => {
+            var done = new ManualResetEventSlim();
+            work.Add(() => {
                 string dir = Path.Combine(Path.GetTempPath(), "tague-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(dir, "pics"));
                 Directory.SetCurrentDirectory(dir);
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 var app = new App { Pics = Path.Combine(dir, "pics") };
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) => app.Answer();
@@ -46,10 +62,9 @@ namespace tague.Tests {
                 }
                 timer.Dispose();
                 if (app.Main != null) app.Main.Dispose();
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+            done.Wait();
             if (error != null) error.Throw();
         }
 
@@ -62,7 +77,7 @@ namespace tague.Tests {
         }
 
         public string Picture(string name, int width = 30, int height = 20) {
-            string path = Path.Combine(Pics, name);
+            string path = Path.Combine(Pics, name); // a rooted name stays as it is
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             using (var bitmap = new Bitmap(width, height)) bitmap.Save(path, ImageFormat.Png);
             return path;
