@@ -1622,12 +1622,12 @@ namespace tague
             //いままで情報が登録されてない画像はinsert、登録されていればupdateを実行
 
             var sb = new SQLiteConnectionStringBuilder { DataSource = "tagueDB" };
-            string tags = "";
+            string tags = null;
             using (var cnn = new SQLiteConnection(sb.ToString()))
             {
                 cnn.Open();
-                // The row's current tags decide insert or update. A file without a row reads as
-                // "", and so does a row whose tags are "".
+                // A file without a row leaves tags null and is inserted. A row is updated, even
+                // one whose tags were cleared to "".
                 using (var cmd = new SQLiteCommand(cnn))
                 {
                     cmd.CommandText = "select * from pics where filePath=@filePath";
@@ -1641,7 +1641,7 @@ namespace tague
                 }
             }
             string sql = "";
-            if (tags == "")
+            if (tags == null)
             {
                 // A new row never gets empty tags: it gets the comma-ended placeholder that the
                 // untagged searches look for.
@@ -2110,10 +2110,9 @@ namespace tague
                     break;
                 //次へ
                 case 3:
-                    // The page moves forward while the next page's first index is not past the
-                    // count. For example, 144 files at 72 per page allow pageNum 2, which shows an
-                    // empty page.
-                    if ((pageNum + 1) * thumCount <= fileList.Count)
+                    // The page moves forward while the next page's first index is inside the
+                    // list. For example, 144 files at 72 per page allow pageNum 1 but not 2.
+                    if ((pageNum + 1) * thumCount < fileList.Count)
                     {
                         pageNum++;
                         mask.Visible = true;
@@ -2123,9 +2122,9 @@ namespace tague
 
                 //最終ページ
                 case 4:
-                    // Integer division gives the last page. For example, 150 files / 72 gives page
-                    // 2, starting at file 144.
-                    pageNum = fileList.Count / thumCount;
+                    // Integer division of the last index gives the last page. For example, 150
+                    // files at 72 per page give page 2, starting at file 144, and 144 files page 1.
+                    pageNum = (fileList.Count - 1) / thumCount;
                     mask.Visible = true;
                     backgroundWorker1.RunWorkerAsync();
                     break;
@@ -2371,9 +2370,9 @@ namespace tague
                     break;
                 case Keys.F6:
                 case Keys.Add:
-                    // The next page opens only while it starts before the last tag index. For
-                    // example, 21 tags allow a page at 10 but not at 20.
-                    if (tagPageCount + 10 < tag.Count - 1)
+                    // The next page opens only while it starts inside the tag list. For example,
+                    // 21 tags allow pages at 10 and 20, 20 tags not one at 20.
+                    if (tagPageCount + 10 < tag.Count)
                     {
                         tagPageCount = tagPageCount + 10;
                         showPicture();
@@ -2404,9 +2403,9 @@ namespace tague
                     break;
                 //末尾のページ
                 case Keys.End:
-                    //タグ数から１０で割った余りを引くと最終ページの先頭になる
-                    int tagMod = tag.Count % 10;
-                    tagPageCount = (tag.Count) - tagMod;
+                    //最後のタグ番号から１０で割った余りを引くと最終ページの先頭になる
+                    int tagMod = (tag.Count - 1) % 10;
+                    tagPageCount = (tag.Count - 1) - tagMod;
                     showPicture();
                     break;
             }
@@ -2847,7 +2846,7 @@ namespace tague
                     break;
                 //次のタグ
                 case 16:
-                    if (tagPageCount + 10 < tag.Count - 1)
+                    if (tagPageCount + 10 < tag.Count)
                     {
                         tagPageCount = tagPageCount + 10;
                         showPicture();
@@ -2869,6 +2868,7 @@ namespace tague
                 case 20:
                     //その他タグを追加する
                     addTag("other");
+                    showPicture();
                     break;
             }
         }

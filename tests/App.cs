@@ -26,6 +26,7 @@ namespace tague.Tests {
         const BindingFlags Member = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         public Form1 Main;
         public string Pics;
+        ExceptionDispatchInfo failure;
         readonly Queue<Tuple<string, Action<Form>>> dialogs = new Queue<Tuple<string, Action<Form>>>();
 
         /// <summary>
@@ -56,6 +57,7 @@ namespace tague.Tests {
                 timer.Start();
                 try {
                     body(app);
+                    if (app.failure != null) app.failure.Throw();
                     Assert.Empty(app.dialogs);
                 } catch (Exception ex) {
                     error = ExceptionDispatchInfo.Capture(ex);
@@ -64,7 +66,7 @@ namespace tague.Tests {
                 if (app.Main != null) app.Main.Dispose();
                 done.Set();
             });
-            done.Wait();
+            if (!done.Wait(TimeSpan.FromMinutes(2))) throw new TimeoutException("the UI thread hangs, a dialog left open?");
             if (error != null) error.Throw();
         }
 
@@ -74,6 +76,7 @@ namespace tague.Tests {
             File.WriteAllText("DATA/config.ini", Pics + "\r\n[CONF.THUMNAIL]:100\r\n", Encoding.UTF8);
             File.WriteAllLines("DATA/tags.txt", tags, Encoding.UTF8);
             Sql("create table pics (filePath string,pictureName string,artist string,tags string,otherData string)");
+            Sql("create unique index filePathIndex on pics(filePath)");
         }
 
         public string Picture(string name, int width = 30, int height = 20) {
@@ -126,7 +129,15 @@ namespace tague.Tests {
 
         public void Click(int button) {
             var b = Buttons[button];
-            Call("pictureBox1_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, b.bx + b.bw / 2, b.by + b.bh / 2, 0));
+            Click(b.bx + b.bw / 2, b.by + b.bh / 2);
+        }
+
+        /// <summary>A click as the mouse makes it: down, click, up.</summary>
+        public void Click(int x, int y) {
+            var e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+            Call("pictureBox1_MouseDown", null, e);
+            Call("pictureBox1_MouseClick", null, e);
+            Call("pictureBox1_MouseUp", null, e);
         }
 
         public void Key(Keys key) {
@@ -153,7 +164,14 @@ namespace tague.Tests {
             if (dialogs.Count == 0) return;
             Form form = Application.OpenForms.Cast<Form>()
                 .FirstOrDefault(f => f.Visible && (f.Name == dialogs.Peek().Item1 || f.Text == dialogs.Peek().Item1));
-            if (form != null) dialogs.Dequeue().Item2(form);
+            if (form == null) return;
+            try {
+                dialogs.Dequeue().Item2(form);
+            } catch (Exception ex) {
+                // a failed check closes its dialog, so the test ends instead of hanging
+                failure = failure ?? ExceptionDispatchInfo.Capture(ex);
+                form.Close();
+            }
         }
 
         public static T Control<T>(Form form, string name) where T : Control {
@@ -163,6 +181,16 @@ namespace tague.Tests {
         /// <summary>Clicks the button with that caption, as on a message box.</summary>
         public static void Press(Form form, string text) {
             form.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
+        }
+
+        /// <summary>Raises a control's event as the user's mouse or key does (OnKeyUp, OnDoubleClick ...).</summary>
+        public static void Raise(Control control, string on, EventArgs e) {
+            typeof(Control).GetMethod(on, Member).Invoke(control, new object[] { e });
+        }
+
+        public static void Menu(Form form, string text) {
+            var items = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>();
+            items.Concat(items.SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>())).First(i => i.Text == text).PerformClick();
         }
 
         public static void Type(Form form, string name, string text) {

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -36,6 +37,25 @@ namespace tague.Tests {
                 Assert.Equal(new[] { "犬", "猫" }, tags.Take(2));
                 Assert.Contains("鳥", tags);
                 Assert.Equal(new[] { "鳥,", "＜未登録＞," }, app.Sql("select tags from pics").Select(r => (string)r[0]));
+            });
+        }
+        [Fact]
+        public void WindowSizeAndPlaceAreSavedOnCloseAndRestoredAndAResizeRedraws() {
+            App.Run(app => {
+                app.Prepare();
+                app.Start();
+                app.Main.Size = new Size(700, 500);
+                var end = System.DateTime.Now.AddSeconds(3);
+                while (System.DateTime.Now < end) app.Wait();
+                Assert.Equal(app.Field<PictureBox>("pictureBox1").Width / 2 - (26 * 20 + 40) / 2, app.Buttons[0].bx);
+                app.Main.Location = new Point(30, 40);
+                app.Main.Close();
+                var config = File.ReadAllLines("DATA/config.ini");
+                Assert.Contains("[CONF.WINDOW]:700,500", config);
+                Assert.Contains("[CONF.LOCATION]:30,40", config);
+                app.Start();
+                Assert.Equal(new Size(700, 500), app.Main.Size);
+                Assert.Equal(new Point(30, 40), app.Main.Location);
             });
         }
     }
