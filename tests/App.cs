@@ -64,6 +64,8 @@ namespace tague.Tests {
                 }
                 timer.Dispose();
                 if (app.Main != null) app.Main.Dispose();
+                Directory.SetCurrentDirectory(Path.GetTempPath());
+                Directory.Delete(dir, true);
                 done.Set();
             });
             if (!done.Wait(TimeSpan.FromMinutes(2))) throw new TimeoutException("the UI thread hangs, a dialog left open?");
