@@ -57,6 +57,7 @@ namespace tague.Tests {
                 Assert.Empty(app.Sql("select * from pics where filePath=@p0", b));
             });
         }
+
         [Fact]
         public void DetailEditSavesTagsTitleAndArtistOnOkAndNothingOnCancel() {
             App.Run(app => {
