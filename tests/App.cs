@@ -19,8 +19,8 @@ using Xunit;
 namespace tague.Tests {
     /// <summary>
     /// Drives Form1 as a user does: clicks on the drawn buttons of its bt list, keys through its
-    /// KeyDown handler, and answers the dialogs it opens. Each test runs on a UI thread of its own
-    /// in a new working directory.
+    /// KeyDown handler, and answers the dialogs it opens. Each test works in a new working
+    /// directory.
     /// </summary>
     public class App {
         const BindingFlags Member = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
