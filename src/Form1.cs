@@ -2002,7 +2002,7 @@ namespace tague
                         //横に収まらなければ次の行へ
                         if ((px + 2) * thumSize > pictureBox1.Width)
                         {
-                            if ((py + 2) * thumSize >= pictureBox1.Height - 50) break;
+                            if ((py + 2) * thumSize > pictureBox1.Height - 50) break;
                             py++;
                             px = 0;
                         }
@@ -2013,39 +2013,42 @@ namespace tague
                     }
                     else
                     {
-                        img = CreateImage(fileList[i]);
-                        w = img.Width;
-                        h = img.Height;
-                        System.Console.WriteLine("load:" + fileList[i]);
-
-                        // Landscape images are scaled to full thumbnail width. Portrait images
-                        // shorter than the cell are drawn at their own size, and taller ones are
-                        // scaled to full height. A landscape image narrower than thumSize is still
-                        // enlarged.
-                        if (w > h)
-                        {
-                            scaleW = maxw / w;
-                            wid = thumSize;//描画時の最大幅
-                            hei = h * scaleW;
-                        }
-                        else if (h < thumSize)
-                        {
-                            hei = h;
-                            wid = w;
-                        }
-                        else
-                        {
-                            scaleW = maxh / h;
-                            hei = thumSize;//描画時の最大高さ
-                            wid = w * scaleW;
-                        }
-
                         thumX = px * thumSize;
                         thumY = py * thumSize;
 
+                        // A file that can't be read as an image takes the 読込失敗 branch, and
+                        // the page goes on with the next file.
                         try
                         {
+                            img = CreateImage(fileList[i]);
+                            w = img.Width;
+                            h = img.Height;
+                            System.Console.WriteLine("load:" + fileList[i]);
+
+                            // Landscape images are scaled to full thumbnail width. Portrait
+                            // images shorter than the cell are drawn at their own size, and taller
+                            // ones are scaled to full height. A landscape image narrower than
+                            // thumSize is still enlarged.
+                            if (w > h)
+                            {
+                                scaleW = maxw / w;
+                                wid = thumSize;//描画時の最大幅
+                                hei = h * scaleW;
+                            }
+                            else if (h < thumSize)
+                            {
+                                hei = h;
+                                wid = w;
+                            }
+                            else
+                            {
+                                scaleW = maxh / h;
+                                hei = thumSize;//描画時の最大高さ
+                                wid = w * scaleW;
+                            }
+
                             g.DrawImage(img, thumX, thumY, wid, hei);
+                            img.Dispose();
                             createButton2((int)thumX, (int)thumY, (int)wid, (int)hei);
                         }
                         catch
@@ -2053,7 +2056,7 @@ namespace tague
                             StringFormat format = new StringFormat();
                             format.Alignment = StringAlignment.Center;
                             format.LineAlignment = StringAlignment.Center;
-                            g.DrawString("読込失敗", font, Brushes.Black, thumX + thumSize / 2, thumY + thumSize / 2, format);
+                            g.DrawString("読込失敗", font, Brushes.White, thumX + thumSize / 2, thumY + thumSize / 2, format);
                             //クリックできない枠を登録してボタン番号をファイル順に合わせる
                             createButton2((int)thumX, -1, 0, 0);
                         }
@@ -2061,7 +2064,7 @@ namespace tague
                         //横に収まらなければ次の行へ
                         if ((px + 2) * thumSize > pictureBox1.Width)
                         {
-                            if ((py + 2) * thumSize >= pictureBox1.Height - 50) break;
+                            if ((py + 2) * thumSize > pictureBox1.Height - 50) break;
                             py++;
                             px = 0;
                         }
@@ -2258,10 +2261,13 @@ namespace tague
         /// <returns></returns>
         public static Image CreateImage(string filename)
         {
-            // Opened read-only. The file is closed once the image is created.
+            // Opened read-only and copied to memory, so the file is closed at once while the image
+            // keeps the stream it needs for its whole life.
             System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            Image img = Image.FromStream(fs);
+            var ms = new System.IO.MemoryStream();
+            fs.CopyTo(ms);
             fs.Close();
+            Image img = Image.FromStream(ms);
             return img;
         }
 
@@ -2665,6 +2671,7 @@ namespace tague
                 }
 
                 g.DrawImage(img, cw, ch, dw, dh);
+                img.Dispose();
 
                 // The drawn rectangle is stored for the next call. Zoom and drag in modes 2 and 3
                 // work from these values, so they depend on a prior draw.
@@ -2984,9 +2991,10 @@ namespace tague
             //ズーム状態にして画像表示の更新
             zmode = 2;
 
-            // Zoom changes in steps of zParam (10 percentage points). The check stops steps once
-            // zoom + step is no longer positive. Scroll direction comes from the sign of Delta
-            // times the system scroll-lines setting.
+            // Zoom changes in steps of zParam (10 percentage points). A step down is taken only
+            // while zoom stays positive after it, so the picture never gets a zero or negative
+            // size. Scroll direction comes from the sign of Delta times the system scroll-lines
+            // setting.
             if (zoom + zParam > 0)
             {
                 if (e.Delta * SystemInformation.MouseWheelScrollLines > 0)
@@ -2994,7 +3002,7 @@ namespace tague
                     // 上へスクロール
                     zoom = zoom + zParam;
                 }
-                else
+                else if (zoom - zParam > 0)
                 {
                     // 下へスクロール
                     zoom = zoom - zParam;

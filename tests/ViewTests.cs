@@ -11,11 +11,18 @@ namespace tague.Tests {
                 app.Prepare();
                 string shown = app.Picture("a.png");
                 app.Row(shown, "");
+                string broken = System.IO.Path.Combine(app.Pics, "b.png");
+                System.IO.File.WriteAllText(broken, "");
+                app.Row(broken, "");
                 app.Start();
+                // six rows of 100 fill the box above the buttons exactly
+                app.Main.ClientSize = new Size(800, 650);
+                var end = System.DateTime.Now.AddSeconds(2);
+                while (System.DateTime.Now < end) app.Wait();
                 app.Click(2);
                 int perPage = app.Field<int>("thumCount");
                 app.Click(0);
-                for (int i = 1; i < 2 * perPage; i++) app.Row("/x/" + i.ToString("D4") + ".png", "");
+                for (int i = 2; i < 2 * perPage; i++) app.Row("/x/" + i.ToString("D4") + ".png", "");
                 app.Click(2);
                 app.Click(6);
                 app.Click(6);
@@ -23,6 +30,7 @@ namespace tague.Tests {
                 Assert.Equal("ランダム順", app.Buttons[6].btName);
                 Assert.True(app.Buttons[8].by >= 0);
                 Assert.Equal(-1, app.Buttons[9].by);
+                Assert.Equal(8 + perPage, app.Buttons.Count);
 
                 int[] expected = { 1, 1, 1, 0, 0, 1, 0 };
                 int[] pressed = { 3, 3, 4, 2, 2, 4, 1 };
@@ -63,6 +71,8 @@ namespace tague.Tests {
 
                 app.Call("pictureBox1_MouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 5, 5, 120));
                 Assert.Equal(new[] { 33f, 66f }, new[] { app.Field<float>("bw"), app.Field<float>("bh") });
+                for (int i = 0; i < 12; i++) app.Call("pictureBox1_MouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 5, 5, -120));
+                Assert.Equal(10f, app.Field<float>("zoom"));
                 float x = app.Field<float>("bx");
                 app.Click(5, 5);
                 Cursor.Position = new Point(100, 100);
