@@ -1720,10 +1720,11 @@ namespace tague
                 foreach (string str in tagSplits)
                 {
                     // Rebuilding drops empty pieces and the placeholder, and the result always
-                    // ends with a comma. For example, "a,b," plus "c" gives "a,b,c,".
+                    // ends with a comma. For example, "a,b," plus "c" gives "a,b,c,", and a tag
+                    // already there is not added again.
                     if (str != "" && str != "＜未登録＞") tagData = tagData + str + ",";
                 }
-                tagData = tagData + tagName + ",";
+                if (Array.IndexOf(tagSplits, tagName) == -1) tagData = tagData + tagName + ",";
             }
         }
 
@@ -1868,8 +1869,13 @@ namespace tague
             if (bCount != count)
             {
                 // The row is read from the database only when the shown picture changed. Edits not
-                // yet saved for the same picture survive redraws.
+                // yet saved for the same picture survive redraws. A picture without a row starts
+                // blank.
                 bCount = count;
+                tagData = "";
+                artistData = "";
+                titleData = "";
+                otherData = "";
                 var sb = new SQLiteConnectionStringBuilder { DataSource = "tagueDB" };
                 using (var cnn = new SQLiteConnection(sb.ToString()))
                 {
@@ -2169,6 +2175,8 @@ namespace tague
                     // This turns the clicked slot into a list index. For example, on page 1 with
                     // 72 per page, slot 5 gives count 77.
                     count = thumCount * pageNum + btn;
+                    // A picture opened from a list is read anew, even at the last one's index.
+                    bCount = -1;
                     zmode = 1;
                     showPicture();
                     // Set after showPicture so that the MouseUp of this same click is ignored and
@@ -2471,6 +2479,9 @@ namespace tague
                 count = count - 1;
                 if (count < 0) count = 0;
                 MessageBox.Show("削除完了");
+                // The picture now at count is shown with its own data.
+                bCount = -1;
+                setTagMain();
             }
             catch (Exception ex)
             {

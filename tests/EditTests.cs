@@ -13,10 +13,17 @@ namespace tague.Tests {
         public void TagEditingTogglesPagesClearsSavesAndDeletes() {
             App.Run(app => {
                 app.Prepare(Enumerable.Range(0, 11).Select(i => "t" + i).ToArray());
-                string a = app.Picture("a.png"), b = app.Picture("b.png");
+                string a = app.Picture("a.png"), b = app.Picture("b.png"), c = app.Picture("c.png");
+                app.Row(c, "t3,");
                 app.Start();
                 app.Click(0);
                 app.Click(2);
+                // b's unsaved tag stays with b
+                app.Click(8 + app.Files.IndexOf(b));
+                app.Click(1);
+                app.Key(Keys.D1);
+                app.Key(Keys.F12);
+                app.Click(0);
                 app.Click(8 + app.Files.IndexOf(a));
                 app.Click(1);
                 Assert.Equal(1203, app.Mode);
@@ -49,12 +56,25 @@ namespace tague.Tests {
                 app.Key(Keys.End);
                 app.Key(Keys.D9);
                 Assert.Equal("other,", Tags(app));
+                app.Key(Keys.D8);
 
                 app.Dialog("確認", f => App.Press(f, "Yes"));
                 app.Dialog("", f => App.Press(f, "OK")); // 削除完了, a message box without caption
                 app.Key(Keys.Delete);
                 Assert.False(File.Exists(b));
                 Assert.Empty(app.Sql("select * from pics where filePath=@p0", b));
+                Assert.Equal(a, app.Files[app.Field<int>("count")]);
+                Assert.Equal("other,", Tags(app));
+
+                // another list's picture at the same index shows its own tags
+                app.Key(Keys.F12);
+                app.Click(0);
+                app.Click(7);
+                app.Field<ListBox>("listBox1").SetSelected(3, true);
+                app.Click(1);
+                app.Click(8);
+                app.Click(1);
+                Assert.Equal("t3,", Tags(app));
             });
         }
 
