@@ -1110,8 +1110,8 @@ namespace tague
                 using (var cmd = new SQLiteCommand(cnn))
                 {
                     cmd.CommandText = sql;
-                    SQLiteDataReader reader = cmd.ExecuteReader();
-
+                    // The reader is closed after the rows, and also when a row throws.
+                    using (SQLiteDataReader reader = cmd.ExecuteReader())
                     while (reader.Read())
                     {
                         // Each row of the console query must yield a string filePath. Any other
@@ -3070,6 +3070,9 @@ namespace tague
         /// <param name="e"></param>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A failed job, such as a console query without filePath, is reported before its
+            // partial list is shown.
+            if (e.Error != null) MessageBox.Show("処理に失敗しました：\r\n" + e.Error.Message);
             switch (vmode)
             {
                 //初期処理を終えて実行する

@@ -23,10 +23,10 @@ namespace tague {
             if (textBox1.Text == "") {
                 return;
             }
-            // Only a lowercase or uppercase "select" prefix takes the query path; mixed case,
-            // leading whitespace or a WITH clause falls through to ExecuteNonQuery and shows no
-            // rows.
-            if (textBox1.Text.StartsWith("select")|| textBox1.Text.StartsWith("SELECT")) {
+            // A statement that starts with "select" or "with", in any case and after any leading
+            // whitespace, takes the query path; anything else runs through ExecuteNonQuery.
+            string head = textBox1.Text.TrimStart();
+            if (head.StartsWith("select", StringComparison.OrdinalIgnoreCase) || head.StartsWith("with", StringComparison.OrdinalIgnoreCase)) {
                 sqlSelect();
             } else {
                 sqlInsUpd();
@@ -51,7 +51,8 @@ namespace tague {
                         string sql = textBox1.Text;
                         command.CommandText = sql;
 
-                        SQLiteDataReader reader = command.ExecuteReader();
+                        // The reader is closed after the rows, and also when a read fails.
+                        using (SQLiteDataReader reader = command.ExecuteReader())
                         while (reader.Read()) {
                             for (int i = 0; i < reader.FieldCount; i++) {
                                 try {
@@ -117,14 +118,12 @@ namespace tague {
             _connectionStringBuilder.DataSource = "tagueDB";
 
             using (var connection = new SQLiteConnection(_connectionStringBuilder.ToString())) {
-                // Open sits outside the try, so a failure to open the database is not caught here
-                // and reaches the caller.
-                connection.Open();
-
                 string sql = textBox1.Text;
 
                 using (var command = new SQLiteCommand(connection)) {
                     try {
+                        // A database that can't be opened shows its error like a failed statement.
+                        connection.Open();
                         command.CommandText = sql;
                         command.ExecuteNonQuery();
                         textBox2.Text = "正常終了";
