@@ -980,9 +980,9 @@ namespace tague
         private void searchByTag()
         {
             visibleTagMenu = false;
-            // tags always ends with a comma, so the pattern "%name,%" matches whole entries ending
-            // in name. Several selected tags are combined with OR.
-            string sql = "select filePath from pics where tags";
+            // tags always ends with a comma, so with a comma put in front, the pattern "%,name,%"
+            // matches whole entries only. Several selected tags are combined with OR.
+            string sql = "select filePath from pics where ','||tags";
             if (listBox1.SelectedItems.Count == 1)
             {
                 //部分一致の場合はescapeNgChar2
@@ -996,7 +996,7 @@ namespace tague
                 for (int i = 1; i < listBox1.SelectedItems.Count; i++)
                 {
                     //部分一致の場合はescapeNgChar2
-                    sql = sql + " or tags like @tag" + i + " escape '\\'";
+                    sql = sql + " or ','||tags like @tag" + i + " escape '\\'";
                 }
             }
             sql = sql + " order by tags";
@@ -1015,7 +1015,7 @@ namespace tague
                     {
                         // The tag is escaped before the wildcards are added, so '%', '_' and '\'
                         // in a tag name match literally under escape '\'.
-                        cmd.Parameters.AddWithValue("@tag" + i, "%" + escapeNgChar2(listBox1.SelectedItems[i].ToString()) + ",%");
+                        cmd.Parameters.AddWithValue("@tag" + i, "%," + escapeNgChar2(listBox1.SelectedItems[i].ToString()) + ",%");
                     }
                     SQLiteDataReader reader = cmd.ExecuteReader();
 
@@ -1473,7 +1473,7 @@ namespace tague
 
             foreach (string str in picFolders)
             {
-
+                if (str == "") continue;
                 foreach (string f in System.IO.Directory.GetFiles(str, "*", System.IO.SearchOption.AllDirectories))
                 {
                     string extention = System.IO.Path.GetExtension(f);
@@ -3220,11 +3220,11 @@ namespace tague
             while (sr.Peek() > -1)
             {
                 string data = sr.ReadLine();
-                // Blank lines and the old window size are dropped, and the current values are
-                // appended. loadConfig applies lines in order, so when a key repeats, the last
-                // line wins.
+                // Blank lines and the old window size and place are dropped, and the current
+                // values are appended.
                 if (data == "") continue;
                 if (data.StartsWith("[CONF.WINDOW]")) continue;
+                if (data.StartsWith("[CONF.LOCATION]")) continue;
                 sb.Append(data).Append(Environment.NewLine);
             }
             sr.Close();
