@@ -18,7 +18,7 @@ namespace tague.Tests {
                 app.Start();
                 app.Click(0);
                 app.Click(2);
-                // b's unsaved tag stays with b
+                // an unsaved tag of b is not shown for a
                 app.Click(8 + app.Files.IndexOf(b));
                 app.Click(1);
                 app.Key(Keys.D1);
