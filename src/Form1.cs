@@ -330,7 +330,7 @@ namespace tague
         private void loadConfig()
         {
             //設定ファイルの読み込み
-            StreamReader sr = new StreamReader("DATA\\config.ini", Encoding.GetEncoding(65001));
+            StreamReader sr = new StreamReader("DATA\\config.ini", Encoding.UTF8);
 
             //読み直すたびにフォルダが重複しないようにする
             picFolders.Clear();
@@ -408,7 +408,7 @@ namespace tague
             if (!File.Exists("DATA/tags.txt")) return;
             // テキストファイルから１行ずつ読み込む
             tag = new List<string>();
-            var sr = new System.IO.StreamReader("DATA\\tags.txt", System.Text.Encoding.GetEncoding(65001));
+            var sr = new System.IO.StreamReader("DATA\\tags.txt", System.Text.Encoding.UTF8);
             while (sr.Peek() > -1)
             {
                 string str = sr.ReadLine();
@@ -467,7 +467,7 @@ namespace tague
                     sb2.Append(System.Environment.NewLine + str);
                 }
             }
-            var sw = new System.IO.StreamWriter("DATA\\tags.txt", false, System.Text.Encoding.GetEncoding(65001));
+            var sw = new System.IO.StreamWriter("DATA\\tags.txt", false, System.Text.Encoding.UTF8);
             sw.WriteLine(sb2.ToString());
             sw.Close();
         }
@@ -2897,7 +2897,7 @@ namespace tague
         /// <param name="str"></param>
         private void log(string str)
         {
-            var sw = new System.IO.StreamWriter("log", true, System.Text.Encoding.GetEncoding(65001));
+            var sw = new System.IO.StreamWriter("log", true, System.Text.Encoding.UTF8);
             sw.WriteLine(str);
             sw.Close();
         }
@@ -3214,7 +3214,7 @@ namespace tague
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             //設定ファイルに現在の画面大きさを記憶する
-            var sr = new StreamReader("DATA\\config.ini", Encoding.GetEncoding(65001));
+            var sr = new StreamReader("DATA\\config.ini", Encoding.UTF8);
             StringBuilder sb = new StringBuilder();
             //設定ファイルの読み込み
             while (sr.Peek() > -1)
@@ -3234,7 +3234,7 @@ namespace tague
             sb.Append("[CONF.WINDOW]:").Append(Width.ToString()).Append(",").Append(Height.ToString()).Append(Environment.NewLine);
             sb.Append("[CONF.LOCATION]:").Append(Left.ToString()).Append(",").Append(Top.ToString()).Append(Environment.NewLine);
 
-            var sw = new System.IO.StreamWriter("DATA\\config.ini", false, System.Text.Encoding.GetEncoding(65001));
+            var sw = new System.IO.StreamWriter("DATA\\config.ini", false, System.Text.Encoding.UTF8);
             sw.WriteLine(sb.ToString());
             sw.Close();
         }

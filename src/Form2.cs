@@ -21,7 +21,7 @@ namespace tague {
                 return;
             }
             List<string> folders = new List<string>();
-            foreach (string str in File.ReadAllLines("DATA/config.ini", Encoding.GetEncoding(65001))) {
+            foreach (string str in File.ReadAllLines("DATA/config.ini", Encoding.UTF8)) {
                 if (!str.StartsWith("[CONF.")) {
                     folders.Add(str);
                 } else if (str.StartsWith("[CONF.THUMNAIL]:")) {
@@ -48,7 +48,7 @@ namespace tague {
             foreach (string conf in otherConf) {
                 sb.Append(conf).Append(Environment.NewLine);
             }
-            File.WriteAllText("DATA/config.ini", sb.ToString(), Encoding.GetEncoding(65001));
+            File.WriteAllText("DATA/config.ini", sb.ToString(), Encoding.UTF8);
         }
 
         private void button1_Click(object sender, EventArgs e) {

@@ -13,12 +13,12 @@ namespace tague {
 
         private void Form3_Load(object sender, EventArgs e) {
             if (File.Exists("DATA/tags.txt")) {
-                textBox1.Lines = File.ReadAllLines("DATA/tags.txt", Encoding.GetEncoding(65001));
+                textBox1.Lines = File.ReadAllLines("DATA/tags.txt", Encoding.UTF8);
             }
         }
 
         private void saveTags() {
-            File.WriteAllLines("DATA/tags.txt", textBox1.Lines.Where(s => s != ""), Encoding.GetEncoding(65001));
+            File.WriteAllLines("DATA/tags.txt", textBox1.Lines.Where(s => s != ""), Encoding.UTF8);
         }
 
         private void button1_Click(object sender, EventArgs e) {
