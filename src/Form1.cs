@@ -261,7 +261,7 @@ namespace tague
             autoTagAdd();
 
             //２行以上書かれているタグを１つにまとめる
-            organizeTagss();
+            organizeTags();
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace tague
         /// <summary>
         /// ２行以上書かれているタグを１つにまとめる
         /// </summary>
-        private void organizeTagss()
+        private void organizeTags()
         {
             var sb = new SQLiteConnectionStringBuilder { DataSource = "tagueDB" };
             using (var cnn = new SQLiteConnection(sb.ToString()))
@@ -985,17 +985,17 @@ namespace tague
             string sql = "select filePath from pics where ','||tags";
             if (listBox1.SelectedItems.Count == 1)
             {
-                //部分一致の場合はescapeNgChar2
+                //部分一致の場合はescapeNgChar
                 sql = sql + " like @tag0 escape '\\'";
             }
             else
             {
-                //部分一致の場合はescapeNgChar2
+                //部分一致の場合はescapeNgChar
                 sql = sql + " like @tag0 escape '\\'";
 
                 for (int i = 1; i < listBox1.SelectedItems.Count; i++)
                 {
-                    //部分一致の場合はescapeNgChar2
+                    //部分一致の場合はescapeNgChar
                     sql = sql + " or ','||tags like @tag" + i + " escape '\\'";
                 }
             }
@@ -1015,7 +1015,7 @@ namespace tague
                     {
                         // The tag is escaped before the wildcards are added, so '%', '_' and '\'
                         // in a tag name match literally under escape '\'.
-                        cmd.Parameters.AddWithValue("@tag" + i, "%," + escapeNgChar2(listBox1.SelectedItems[i].ToString()) + ",%");
+                        cmd.Parameters.AddWithValue("@tag" + i, "%," + escapeNgChar(listBox1.SelectedItems[i].ToString()) + ",%");
                     }
                     SQLiteDataReader reader = cmd.ExecuteReader();
 
@@ -1736,10 +1736,10 @@ namespace tague
         {
 
             if (tagData == "") return;
-            var tempS = tagData.Split(',');
+            var tagSplits = tagData.Split(',');
             tagData = "";
             int dataCount = 0;
-            foreach (string str in tempS)
+            foreach (string str in tagSplits)
             {
                 if (str != tagName && str != "")
                 {
@@ -3151,7 +3151,7 @@ namespace tague
         /// </summary>
         /// <param name="str">検索用の文字列</param>
         /// <returns></returns>
-        private string escapeNgChar2(string str)
+        private string escapeNgChar(string str)
         {
             // The backslash must be doubled first. Otherwise the escapes added for '%' and '_'
             // would be doubled too.

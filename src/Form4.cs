@@ -40,12 +40,12 @@ namespace tague {
 
             try {
                 StringBuilder sb = new StringBuilder();
-                var _connectionStringBuilder = new SQLiteConnectionStringBuilder();
-                _connectionStringBuilder.DataSource = "tagueDB";
+                var connectionStringBuilder = new SQLiteConnectionStringBuilder();
+                connectionStringBuilder.DataSource = "tagueDB";
 
                 bool firstFlg = true;
 
-                using (var connection = new SQLiteConnection(_connectionStringBuilder.ToString())) {
+                using (var connection = new SQLiteConnection(connectionStringBuilder.ToString())) {
                     connection.Open();
                     using (var command = new SQLiteCommand(connection)) {
                         string sql = textBox1.Text;
@@ -114,10 +114,10 @@ namespace tague {
         /// because the affected count is not read.
         /// </summary>
         private void sqlInsUpd() {
-            var _connectionStringBuilder = new SQLiteConnectionStringBuilder();
-            _connectionStringBuilder.DataSource = "tagueDB";
+            var connectionStringBuilder = new SQLiteConnectionStringBuilder();
+            connectionStringBuilder.DataSource = "tagueDB";
 
-            using (var connection = new SQLiteConnection(_connectionStringBuilder.ToString())) {
+            using (var connection = new SQLiteConnection(connectionStringBuilder.ToString())) {
                 string sql = textBox1.Text;
 
                 using (var command = new SQLiteCommand(connection)) {
