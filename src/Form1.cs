@@ -298,7 +298,7 @@ namespace tague
             SQLiteConnection.CreateFile("tagueDB");
 
             //テーブル作成
-            string sql = string.Format("create table pics (filePath string,pictureName string,artist string,tags string,otherData string)");
+            string sql = "create table pics (filePath string,pictureName string,artist string,tags string,otherData string)";
 
             var sb = new SQLiteConnectionStringBuilder { DataSource = "tagueDB" };
             using (var cnn = new SQLiteConnection(sb.ToString()))
@@ -312,7 +312,7 @@ namespace tague
             }
 
             //インデックス作成
-            sql = string.Format("create unique index filePathIndex on pics(filePath)");
+            sql = "create unique index filePathIndex on pics(filePath)";
             using (var cnn = new SQLiteConnection(sb.ToString()))
             {
                 cnn.Open();
@@ -614,8 +614,7 @@ namespace tague
             //既存タグボタン番号の２行目以降が-1になった時に入る
             if (iby < 0)
             {
-                BT temp = new BT(ibtName, ibx, iby, ibw, ibh);
-                bt.Add(temp);
+                bt.Add(new BT(ibtName, ibx, iby, ibw, ibh));
                 return;
             }
 
@@ -641,8 +640,7 @@ namespace tague
             g.DrawString(ibtName, font, Brushes.Black, ibx + ibw / 2, iby + ibh / 2, format);
 
 
-            BT bt2 = new BT(ibtName, ibx, iby, ibw, ibh);
-            bt.Add(bt2);
+            bt.Add(new BT(ibtName, ibx, iby, ibw, ibh));
         }
 
 
@@ -658,8 +656,7 @@ namespace tague
             //既存タグボタン番号の２行目以降が空欄のボタンになった時に入る
             if (iby < 0)
             {
-                BT temp = new BT("", ibx, iby, ibw, ibh);
-                bt.Add(temp);
+                bt.Add(new BT("", ibx, iby, ibw, ibh));
                 return;
             }
 
@@ -671,8 +668,7 @@ namespace tague
 
             g.DrawRectangle(p, ibx, iby, ibw, ibh);
 
-            BT bt2 = new BT("", ibx, iby, ibw, ibh);
-            bt.Add(bt2);
+            bt.Add(new BT("", ibx, iby, ibw, ibh));
         }
 
         /// <summary>
@@ -910,7 +906,7 @@ namespace tague
             listBox1.Size = new Size(pictureBox1.Width, pictureBox1.Height - 80);
             for (int i = 0; i < tag.Count; i++)
             {
-                listBox1.Items.Add(tag[i].ToString());
+                listBox1.Items.Add(tag[i]);
             }
             listBox1.Visible = true;
 
@@ -1035,7 +1031,7 @@ namespace tague
         private void searchBlankTag()
         {
             //タグ登録済みの画像のファイルパスを取得
-            Dictionary<string, string> dictionary = new Dictionary<string, string>(); ;
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
             var sb = new SQLiteConnectionStringBuilder();
             sb.DataSource = "tagueDB";
             using (var cnn = new SQLiteConnection(sb.ToString()))
@@ -1098,8 +1094,6 @@ namespace tague
         private void searchBySql()
         {
             visibleTagMenu = false;
-            string sql = sqlData;
-
             //ファイルリストを作成する
             fileList = new List<string>();
 
@@ -1109,7 +1103,7 @@ namespace tague
                 cnn.Open();
                 using (var cmd = new SQLiteCommand(cnn))
                 {
-                    cmd.CommandText = sql;
+                    cmd.CommandText = sqlData;
                     // The reader is closed after the rows, and also when a row throws.
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     while (reader.Read())
@@ -1337,12 +1331,10 @@ namespace tague
                         // Each path gets a random key, and sorting by it shuffles the list. The
                         // key is stored as text, so the sort is by string, which for these values
                         // still mixes the order.
-                        double myDouble = rnd.NextDouble();
-
                         tblRow = listTable.NewRow();
 
                         tblRow["fp"] = (string)reader["filePath"];
-                        tblRow["rnd"] = myDouble.ToString();
+                        tblRow["rnd"] = rnd.NextDouble().ToString();
 
                         listTable.Rows.Add(tblRow);
                     }
@@ -1449,7 +1441,7 @@ namespace tague
         private void getTargetList_blank()
         {
             //タグ登録済みの画像のファイルパスを取得
-            Dictionary<string, string> dictionary = new Dictionary<string, string>(); ;
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
             var sb = new SQLiteConnectionStringBuilder();
             sb.DataSource = "tagueDB";
             using (var cnn = new SQLiteConnection(sb.ToString()))
@@ -1738,13 +1730,11 @@ namespace tague
             if (tagData == "") return;
             var tagSplits = tagData.Split(',');
             tagData = "";
-            int dataCount = 0;
             foreach (string str in tagSplits)
             {
                 if (str != tagName && str != "")
                 {
                     tagData = tagData + str + ",";
-                    dataCount++;
                 }
             }
             // When the last tag is removed, the comma-ended placeholder takes its place.
@@ -1776,14 +1766,14 @@ namespace tague
                     //現在表示しているタグのボタン定義
                     if (i + tagPageCount < tag.Count)
                     {
-                        string tagStr = tag[i + tagPageCount].ToString();
+                        string tagStr = tag[i + tagPageCount];
                         if (tagStr.Length > 9)
                         {
                             // Labels longer than nine characters are cut to nine plus an ellipsis.
                             // The "(n)" suffix shows the digit key that toggles this slot.
                             tagStr = tagStr.Substring(0, 9) + "…";
                         }
-                        tagStr = tagStr + "(" + (i).ToString() + ")";
+                        tagStr = tagStr + "(" + i + ")";
                         // Each row is 2.5 font heights apart, plus an offset of 1.5 font heights.
                         // For example, fontSize 20 gives an offset of 30, so slot 0 sits at y = 50
                         // + 30 = 80.
@@ -1919,8 +1909,8 @@ namespace tague
         private void initThumnail()
         {
             //横と縦に収まる数を計算する
-            int countWidth = (int)Math.Floor((decimal)pictureBox1.Width / (decimal)thumSize);
-            int countHeight = (int)Math.Floor((decimal)(pictureBox1.Height - 50) /(decimal)thumSize);
+            int countWidth = (int)Math.Floor((decimal)pictureBox1.Width / thumSize);
+            int countHeight = (int)Math.Floor((decimal)(pictureBox1.Height - 50) / thumSize);
             thumCount = countWidth * countHeight;
             pageNum = 0;
 
@@ -2217,12 +2207,10 @@ namespace tague
             {
                 if (isRandom)
                 {
-                    double myDouble = rnd.NextDouble();
-
                     tblRow = listTable.NewRow();
 
                     tblRow["fp"] = temp;
-                    tblRow["rnd"] = myDouble.ToString();
+                    tblRow["rnd"] = rnd.NextDouble().ToString();
 
                     listTable.Rows.Add(tblRow);
 
@@ -2275,8 +2263,7 @@ namespace tague
             var ms = new System.IO.MemoryStream();
             fs.CopyTo(ms);
             fs.Close();
-            Image img = Image.FromStream(ms);
-            return img;
+            return Image.FromStream(ms);
         }
 
         /// <summary>
@@ -2459,8 +2446,7 @@ namespace tague
             using (var cnn = new SQLiteConnection(sb.ToString()))
             {
                 cnn.Open();
-                string sql = "";
-                sql = "delete from pics where filePath = @filePath";
+                string sql = "delete from pics where filePath = @filePath";
 
 
                 using (var cmd = new SQLiteCommand(cnn))
@@ -2514,7 +2500,7 @@ namespace tague
 
 
             f5.Location = new Point(this.Location.X, this.Location.Y);
-            f5.label4.Text = fileList[count].ToString();
+            f5.label4.Text = fileList[count];
             f5.textBox2.Text = titleData;
             f5.textBox3.Text = artistData;
             f5.textBox4.Text = otherData;
@@ -2753,7 +2739,7 @@ namespace tague
                     mask.Visible = true;
                     // Returns to the page holding the current picture. For example, count 80 with
                     // 72 per page gives page 1.
-                    pageNum = (int)Math.Floor((decimal)count / (decimal)thumCount);
+                    pageNum = (int)Math.Floor((decimal)count / thumCount);
                     backgroundWorker1.RunWorkerAsync();
                     break;
                 //情報編集
@@ -2974,7 +2960,6 @@ namespace tague
             }
             if (uiMode.IndexOf(vmode) == -1) return;
             if (!isDrag) return;
-            if (uiMode.IndexOf(vmode) == -1) return;
             isDrag = false;
 
             //動かした後の座標

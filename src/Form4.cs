@@ -48,8 +48,7 @@ namespace tague {
                 using (var connection = new SQLiteConnection(connectionStringBuilder.ToString())) {
                     connection.Open();
                     using (var command = new SQLiteCommand(connection)) {
-                        string sql = textBox1.Text;
-                        command.CommandText = sql;
+                        command.CommandText = textBox1.Text;
 
                         // The reader is closed after the rows, and also when a read fails.
                         using (SQLiteDataReader reader = command.ExecuteReader())
@@ -118,13 +117,11 @@ namespace tague {
             connectionStringBuilder.DataSource = "tagueDB";
 
             using (var connection = new SQLiteConnection(connectionStringBuilder.ToString())) {
-                string sql = textBox1.Text;
-
                 using (var command = new SQLiteCommand(connection)) {
                     try {
                         // A database that can't be opened shows its error like a failed statement.
                         connection.Open();
-                        command.CommandText = sql;
+                        command.CommandText = textBox1.Text;
                         command.ExecuteNonQuery();
                         textBox2.Text = "正常終了";
                     } catch(Exception e) {
